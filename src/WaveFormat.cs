@@ -2,9 +2,6 @@ using System.Runtime.InteropServices;
 
 namespace Audio.DirectSound
 {
-    /// <summary>
-    /// WAVEFORMATEX, packed to its 18 bytes.
-    /// </summary>
     [StructLayout(LayoutKind.Sequential, Pack = 1)]
     internal unsafe struct WaveFormat
     {
